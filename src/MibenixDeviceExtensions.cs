@@ -160,7 +160,12 @@ namespace MIBENIX.Connect
         /// </summary>
         public static byte GetAdcInputsValues(this MibenixDevice device)
         {
-            throw new Exception();
+            var response = device.SendTextCommand("%IAD");
+            if (response.EndsWith("h"))
+            {
+                return response.ToByte();
+            }
+            throw new Exception($"Invalid Response!\r\nResponse must be ends with 'h'.\r\n{response}");
         }
         public static bool GetAdcInputValue(this MibenixDevice device, int inputCode)
         {

@@ -89,6 +89,16 @@ namespace MIBENIX.Connect.Tests
         }
 
         [Fact]
+        public void GetAdcInputsValues_ReadsTheAdcInputs()
+        {
+            var device = Connect();
+            board.AdcInputs = 0x01;
+            Assert.Equal(0x01, device.GetAdcInputsValues());
+            Assert.True(device.GetAdcInputValue(0));
+            Assert.False(device.GetAdcInputValue(1));
+        }
+
+        [Fact]
         public void WrongPassword_ReturnsTheRefusalAndStateReadsThrow()
         {
             var device = Connect(password: "wrong");
