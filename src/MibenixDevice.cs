@@ -1,3 +1,4 @@
+using MIBENIX.Connect.Models.Enums;
 using System;
 using System.Net.Sockets;
 
@@ -9,6 +10,10 @@ namespace MIBENIX.Connect
         public MibenixDevice(MibenixConfig config)
         {
             Config = config;
+            if (config.DeviceType != DeviceType.Auto)
+            {
+                this.InitialSpecifications(new DeviceInfo { DeviceCode = (int)config.DeviceType });
+            }
         }
 
         public MibenixConfig Config { get; set; }

@@ -1,3 +1,4 @@
+using MIBENIX.Connect.Models.Enums;
 using MIBENIX.Connect.Stubs;
 using Xunit;
 
@@ -30,6 +31,14 @@ namespace MIBENIX.Connect.Tests
             Assert.Equal("MIBENIX4320LWA", info.Device);
             Assert.Equal(4, info.TotalOfRelay);
             Assert.Equal(MibenixDevice.MIBENIX4320LWA, device.Specifications);
+        }
+
+        [Fact]
+        public void DeclaredDeviceType_GivesSpecificationsWithoutAsking()
+        {
+            var device = new MibenixDevice(new MibenixConfig { DeviceType = DeviceType.MIBENIX2000LW });
+            Assert.Equal("MIBENIX2000LW", device.Specifications.Device);
+            Assert.Null(new MibenixDevice(new MibenixConfig { DeviceType = DeviceType.Auto }).Specifications.Device);
         }
 
         [Fact]
