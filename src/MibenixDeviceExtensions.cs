@@ -101,7 +101,7 @@ namespace MIBENIX.Connect
         }
         public static byte GetRelaysValues(this MibenixDevice device) {
             var response = device.SendTextCommand("%RST");
-            if (response.EndsWith("h"))
+            if (response != null && response.EndsWith("h"))
             {
                 return response.ToByte();
             }
@@ -122,7 +122,7 @@ namespace MIBENIX.Connect
         public static byte GetSwInputsValues(this MibenixDevice device)
         {
             var response = device.SendTextCommand("%ISW");
-            if (response.EndsWith("h"))
+            if (response != null && response.EndsWith("h"))
             {
                 return response.ToByte();
             }
@@ -144,7 +144,7 @@ namespace MIBENIX.Connect
         public static byte GetHvInputsValues(this MibenixDevice device)
         {
             var response = device.SendTextCommand("%IHV");
-            if (response.EndsWith("h"))
+            if (response != null && response.EndsWith("h"))
             {
                 return response.ToByte();
             }
@@ -161,7 +161,7 @@ namespace MIBENIX.Connect
         public static byte GetAdcInputsValues(this MibenixDevice device)
         {
             var response = device.SendTextCommand("%IAD");
-            if (response.EndsWith("h"))
+            if (response != null && response.EndsWith("h"))
             {
                 return response.ToByte();
             }

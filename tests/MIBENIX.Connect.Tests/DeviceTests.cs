@@ -123,6 +123,7 @@ namespace MIBENIX.Connect.Tests
             board.Stop();
             Assert.Null(device.SendTextCommand("%RST"));
             Assert.Empty(device.GetDeviceInfoAsDictionary());
+            Assert.StartsWith("Invalid Response!", Assert.Throws<Exception>(() => device.GetRelaysValues()).Message);
         }
     }
 }
