@@ -26,10 +26,10 @@ namespace MIBENIX.Connect
 
         public string SendTextCommand(string command)
         {
+            TcpClient tcpClient = new TcpClient();
             try
             {
                 var response = (string)null;
-                TcpClient tcpClient = new TcpClient();
                 tcpClient.Connect(Config.IP, Config.Port);
 
                 NetworkStream networkStream = tcpClient.GetStream();
@@ -49,7 +49,7 @@ namespace MIBENIX.Connect
                 tcpClient.Dispose();
                 return response;
             }
-            catch (Exception) { }
+            catch (Exception) { tcpClient.Dispose(); }
             return null;
         }
     }
