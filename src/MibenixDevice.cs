@@ -29,7 +29,7 @@ namespace MIBENIX.Connect
             TcpClient tcpClient = new TcpClient();
             try
             {
-                var response = (string)null;
+                string response = null;
                 tcpClient.Connect(Config.IP, Config.Port);
 
                 NetworkStream networkStream = tcpClient.GetStream();
